@@ -63,7 +63,7 @@ namespace BookCommunityClient
 				// Offline, the filter works on a copy so that removing rows does not delete them
 				// from DsMessage, which is still written to disk and synced later.
 				DataWS.DataSetMessage dsTemp = (DataWS.DataSetMessage)this.DsMessage.Copy();
-				foreach(DataWS.DataSetMessage.MESSAGE_INFORow message in dsTemp.MESSAGE_INFO.Rows)
+				foreach(DataWS.DataSetMessage.MESSAGE_INFORow message in dsTemp.MESSAGE_INFO.Select())
 				{
 					if(message == null)
 					{
@@ -133,7 +133,7 @@ namespace BookCommunityClient
 			else
 			{
 				DataWS.DataSetMessage dsTemp = (DataWS.DataSetMessage)this.DsMessage.Copy();
-				foreach(DataWS.DataSetMessage.MESSAGE_INFORow message in dsTemp.MESSAGE_INFO.Rows)
+				foreach(DataWS.DataSetMessage.MESSAGE_INFORow message in dsTemp.MESSAGE_INFO.Select())
 				{
 					if(message == null)
 					{
@@ -345,10 +345,7 @@ namespace BookCommunityClient
 								DataWS.DataSetShareInfo dsTempShareInfo = this.m_dataSvc.InsertSingleRequestShareInfo(this.m_authTicket, phantomShareInfo.Book, phantomShareInfo.ShareTo, phantomShareInfo.ShareFrom, phantomShareInfo.PlanBeginDate, phantomShareInfo.PlanEndDate);
 								DsShareInfo.SHARE_INFO.RemoveSHARE_INFORow(phantomShareInfo);
 								this.DsShareInfo.Merge(dsTempShareInfo);
-								// This indexes MESSAGE_INFO by position with the row's ID value,
-								// so it reaches the intended row only when ID equals its position
-								// in the table.
-								this.DsMessage.MESSAGE_INFO[(int)row["ID"]].ShareInfo = (int)dsTempShareInfo.SHARE_INFO[0]["ID"];
+								this.DsMessage.MESSAGE_INFO.FindByID((int)row["ID"]).ShareInfo = (int)dsTempShareInfo.SHARE_INFO[0]["ID"];
 							}
 						}
 						DataWS.DataSetMessage dsTemp = this.m_dataSvc.UpdateMessageInfo(this.m_authTicket, this.DsMessage);

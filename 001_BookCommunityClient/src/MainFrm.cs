@@ -170,7 +170,7 @@ namespace BookCommunityClient
                 lblTranslator_BookDetail.Text = current_book["Translator"] as string;
                 tbxSummary_BookDetail.Text = current_book["Summary"] as string;
                 tbxIndex_BookDetail.Text = current_book["Contents"] as string;
-                llbOwner_BookDetail.Text = current_book["Owner"] as string;
+                llbOwner_BookDetail.Text = current_book["Ownername"] as string;
 
                 if(CurrentBookInfo == null)
                     CurrentBookInfo = new BookInformation();
@@ -661,9 +661,7 @@ namespace BookCommunityClient
 
 		private void llbOwner_BookDetail_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		{
-			int rowNum = this.dgSearchResult.CurrentCell.RowNumber;
-            DataRowView dataRowView = DsUserInfo.USER_INFO.DefaultView[rowNum];
-            int id = (int)dataRowView.Row["ID"];
+			int id = this.CurrentBookInfo.Owner;
 			this.CurrentSelectedID = id;
 			UserDetailFrm userDetailFrm = new UserDetailFrm(this,this.CurrentSelectedID);
 			userDetailFrm.Show();

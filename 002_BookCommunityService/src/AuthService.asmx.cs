@@ -8,13 +8,14 @@ using System.Web.Caching;
 using System.Web.Security;
 using System.Web.Services;
 using Microsoft.ApplicationBlocks.Data;
+using BookCommunityClient.AuthWS;
 
 namespace BookCommunityService
 {
 	/// <summary>
 	/// Summary description for AuthService.
 	/// </summary>
-	[WebService(Namespace="http://www.library-hub.example")]
+	[WebService(Namespace="http://www.BookCommunity.org")]
 	public class AuthService : System.Web.Services.WebService
 	{
 		internal SqlConnection dbConn;
@@ -176,6 +177,7 @@ namespace BookCommunityService
 			int rowChanged = 0;
 			try
 			{
+				rowChanged = SqlHelper.ExecuteNonQuery(dbConn, "ChangePassword", UID, userInfo.Password);
 			}
 			finally
 			{
