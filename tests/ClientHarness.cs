@@ -12,7 +12,6 @@ using Xunit;
 // Drives MainFrm as a user does: its own controls, their wired events, the running service.
 public static class ClientHarness
 {
-	public static readonly AuthService Auth = new AuthService();
 	public static readonly DataService Data = new DataService();
 
 	public static int NewBook(string ticket, int owner, string name)

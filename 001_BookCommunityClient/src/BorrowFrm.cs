@@ -41,7 +41,7 @@ namespace BookCommunityClient
 			this.btnBorrow.Enabled = this.lblStatus.Text == "QUEUE";
 		}
 
-		private static string dateText(object value)
+		internal static string dateText(object value)
 		{
 			return value is DateTime ? ((DateTime)value).ToLongDateString() : string.Empty;
 		}

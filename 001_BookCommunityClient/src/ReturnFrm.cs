@@ -36,19 +36,14 @@ namespace BookCommunityClient
 			this.lblBookNameEng.Text = share["BookNameEng"] as string;
 			this.lblOwner.Text = share["Owner"] as string;
 			this.lblBorrower.Text = share["Borrower"] as string;
-			this.lblPlanStartDate.Text = dateText(share["PlanBeginDate"]);
-			this.lblPlanEndDate.Text = dateText(share["PlanEndDate"]);
-			this.lblActualStartDate.Text = dateText(share["ActualBeginDate"]);
-			this.lblActualEndDate.Text = dateText(share["ActualEndDate"]);
+			this.lblPlanStartDate.Text = BorrowFrm.dateText(share["PlanBeginDate"]);
+			this.lblPlanEndDate.Text = BorrowFrm.dateText(share["PlanEndDate"]);
+			this.lblActualStartDate.Text = BorrowFrm.dateText(share["ActualBeginDate"]);
+			this.lblActualEndDate.Text = BorrowFrm.dateText(share["ActualEndDate"]);
 			this.lblStatus.Text = share["Status"] as string;
 			if(!share.IsDepreciationNull())
 				this.nudDepreciation.Value = share.Depreciation;
 			this.btnReturn.Enabled = this.nudDepreciation.Enabled = this.lblStatus.Text == "BORROWED";
-		}
-
-		private static string dateText(object value)
-		{
-			return value is DateTime ? ((DateTime)value).ToLongDateString() : string.Empty;
 		}
 
 		private void InitializeComponent()
