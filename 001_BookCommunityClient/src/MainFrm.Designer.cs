@@ -134,6 +134,9 @@ namespace BookCommunityClient
 		[STAThread]
 		static void Main()
 		{
+			// The program calls the service synchronously on the UI thread; Mono's HttpWebRequest
+			// would continue on an installed UI synchronization context and wait there for good.
+			WindowsFormsSynchronizationContext.AutoInstall = false;
 			Application.Run(new MainFrm());
 		}
 
