@@ -107,4 +107,26 @@ public class FormsTests
 			Assert.Equal("RETURNED", ((DataTable)Get<DataGrid>(g, "dgSearchResult").DataSource).Rows[0]["Status"]);
 		}
 	}
+
+	[Fact]
+	public void Sync_ReplacingTheShownMessages_LeavesTheGridWorkingWhenTheFocusLeaves()
+	{
+		UserInformation owner = Member.New(), me = Member.New();
+		DataSetMessage ds = new DataSetMessage();
+		for(int i = 0; i < 2; i++)
+			ds.MESSAGE_INFO.AddMESSAGE_INFORow(owner.ID, null, null, "请求" + i, "正文", System.DateTime.Now, 0, "REQUEST", 0).SetShareInfoNull();
+		Data.UpdateMessageInfo(Member.Login(me), ds);
+		using(MainFrm f = Login(owner))
+		{
+			Click(f, "lkbRequestNew");
+			DataGrid grid = Get<DataGrid>(f, "dgSearchResult");
+			DoubleClick(f, 1);
+			f.Activate();
+			Assert.True(grid.Focus());
+			Sync(f);
+			Assert.True(Get<TextBox>(f, "tbxQuickSearch").Focus());
+			Click(f, "lkbHistory");
+			Assert.Equal(2, ((DataTable)grid.DataSource).Rows.Count);
+		}
+	}
 }

@@ -4,6 +4,7 @@ namespace BookCommunityClient
 {
 	public delegate void DelegateUIMethodWhileAsyncCall();
 	public delegate void DelegateUIMethodWhileAsyncCallWithString(string message);
+	public delegate void DelegateUIMethodWhileAsyncCallWithTable(System.Data.DataTable table);
 
 	public enum MessageTypeEnum
 	{

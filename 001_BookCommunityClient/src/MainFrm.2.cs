@@ -308,6 +308,7 @@ namespace BookCommunityClient
 							// sent again on the next tick.
 							this.DsBook.Clear();
 							this.DsBook.Merge(dsTemp);
+							this.Invoke(new DelegateUIMethodWhileAsyncCallWithTable(this.rebindSearchResult), new object[1] { this.DsBook.BOOK_INFO });
 						}
 						this.Invoke(new DelegateUIMethodWhileAsyncCall(this.HideProgressBar));
 					}
@@ -357,6 +358,7 @@ namespace BookCommunityClient
 							dsTemp = this.m_dataSvc.GetMyNewMessages(this.m_authTicket);
 							this.DsMessage.Clear();
 							this.DsMessage.Merge(dsTemp);
+							this.Invoke(new DelegateUIMethodWhileAsyncCallWithTable(this.rebindSearchResult), new object[1] { this.DsMessage.MESSAGE_INFO });
 						}
 						this.Invoke(new DelegateUIMethodWhileAsyncCall(this.HideProgressBar));
 					}
@@ -393,6 +395,7 @@ namespace BookCommunityClient
 						{
 							this.DsUserInfo.Clear();
 							this.DsUserInfo.Merge(dsTemp);
+							this.Invoke(new DelegateUIMethodWhileAsyncCallWithTable(this.rebindSearchResult), new object[1] { this.DsUserInfo.USER_INFO });
 						}
 						this.Invoke(new DelegateUIMethodWhileAsyncCall(this.HideProgressBar));
 					}
@@ -414,6 +417,16 @@ namespace BookCommunityClient
 			// web service call throws. It is marshalled to the UI thread because a Windows Forms
 			// timer must be started from the thread that owns it.
 			this.Invoke(new DelegateUIMethodWhileAsyncCall(this.tmrUpdateDB.Start));
+		}
+
+		/// <summary>
+		/// Binds the result grid again to a table the worker has just replaced on its own thread,
+		/// when the grid shows that table, so that its rows are not left stale.
+		/// </summary>
+		private void rebindSearchResult(System.Data.DataTable table)
+		{
+			if(this.dgSearchResult.DataSource == table)
+				this.dgSearchResult.DataSource = table;
 		}
 
 		private void tmrUpdateDB_Tick(object sender, System.EventArgs e)
