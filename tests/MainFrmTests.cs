@@ -95,6 +95,23 @@ public class MainFrmTests
 	}
 
 	[Fact]
+	public void DetailPanels_OnlyTheListsOwnShows_WhenOpenedFromAnotherPage()
+	{
+		UserInformation me = Member.New();
+		using(MainFrm f = Login(me))
+		{
+			Get<TextBox>(f, "tbxQuickSearch").Text = me.UserName;
+			Click(f, "btnSearch");
+			Get<ComboBox>(f, "cbbQuickSearch").SelectedIndex = 1;
+			Click(f, "btnSearch");
+			Click(f, "lkbAdvancedSearch");
+			Click(f, "lkbRequestNew");
+			foreach(string panel in new string[] { "Book", "User", "Message", "Share" })
+				Assert.Equal(panel == "Message", Get<Panel>(f, "pnl" + panel + "Detail_SearchResult").Visible);
+		}
+	}
+
+	[Fact]
 	public void Messages_NewAndHistory_OfflineFilterLocalData()
 	{
 		UserInformation owner = Member.New(), me = Member.New();

@@ -41,7 +41,7 @@ namespace BookCommunityClient
 
 		private void panel_detail_switch(Panel panel)
 		{			
-			if ((System.Object)pnlCurrentDetail != null && pnlCurrentDetail.Visible == true)
+			if ((System.Object)pnlCurrentDetail != null)
 				pnlCurrentDetail.Visible = false;
 			
 			pnlCurrentDetail = panel;
