@@ -27,11 +27,12 @@ namespace BookCommunityClient.AuthWS
 	public class AuthServiceTests
 	{
 		[Fact]
-		public void InsertUser_GivesNewIdAndTheMemberCanLogIn()
+		public void InsertUser_GivesNewIdAndTheMemberCanLogIn_TakenUserNameGivesZero()
 		{
 			UserInformation u = Member.New();
 			Assert.True(u.ID > 0);
 			Assert.NotNull(Member.Login(u));
+			Assert.Equal(0, new AuthService().InsertUser(u));
 		}
 
 		[Fact]
