@@ -69,6 +69,24 @@ public static class ClientHarness
 			Call(c, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(null));
 	}
 
+	public static T Opened<T>() where T : Form
+	{
+		T found = null;
+		foreach(Form form in Application.OpenForms)
+			if(form is T)
+				found = (T)form;
+		Assert.NotNull(found);
+		return found;
+	}
+
+	public static void DoubleClick(MainFrm f, int row)
+	{
+		DataGrid grid = Get<DataGrid>(f, "dgSearchResult");
+		grid.CurrentCell = new DataGridCell(row, 0);
+		System.Drawing.Rectangle r = grid.GetCellBounds(row, 0);
+		Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 2, r.X + 2, r.Y + 2, 0));
+	}
+
 	public static void ToolBar(MainFrm f, int index)
 	{
 		ToolBar bar = Get<ToolBar>(f, "tbrMain");

@@ -10,24 +10,6 @@ using static ClientHarness;
 // The seven forms, opened from MainFrm as a user opens them; their changes reach the service through MainFrm's sync.
 public class FormsTests
 {
-	static T Opened<T>() where T : Form
-	{
-		T found = null;
-		foreach(Form form in Application.OpenForms)
-			if(form is T)
-				found = (T)form;
-		Assert.NotNull(found);
-		return found;
-	}
-
-	static void DoubleClick(MainFrm f, int row)
-	{
-		DataGrid grid = Get<DataGrid>(f, "dgSearchResult");
-		grid.CurrentCell = new DataGridCell(row, 0);
-		Rectangle r = grid.GetCellBounds(row, 0);
-		Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 2, r.X + 2, r.Y + 2, 0));
-	}
-
 	static void Search(MainFrm f, int type, string text)
 	{
 		Get<ComboBox>(f, "cbbQuickSearch").SelectedIndex = type;
@@ -46,6 +28,7 @@ public class FormsTests
 			BookRegisterFrm form = Opened<BookRegisterFrm>();
 			Get<TextBox>(form, "tbxBookNameChn").Text = "书" + key;
 			Get<Button>(form, "btnSave").PerformClick();
+			Search(f, 0, Key());
 			Sync(f);
 			Search(f, 0, key);
 			Assert.Equal("书" + key, Get<Label>(f, "lblBookNameChn_BookDetail").Text);

@@ -57,6 +57,13 @@ public class MainFrmTests
 			grid.CurrentCell = new DataGridCell(1, 0);
 			Assert.Equal(f.DsBook.BOOK_INFO[1].BookNameChn, Get<Label>(f, "lblBookNameChn_BookDetail").Text);
 			Assert.Equal(f.DsBook.BOOK_INFO[1].ID, f.CurrentBookInfo.ID);
+			string other = Key();
+			NewBook(t, me.ID, "丙" + other);
+			Get<TextBox>(f, "tbxQuickSearch").Text = other;
+			Click(f, "btnSearch");
+			Assert.Single(f.DsBook.BOOK_INFO.Rows);
+			DoubleClick(f, 0);
+			Assert.Equal("丙" + other, Get<Label>(Opened<BookDetailFrm>(), "lblBookNameChn").Text);
 
 			Get<ComboBox>(f, "cbbQuickSearch").SelectedIndex = 1;
 			Get<TextBox>(f, "tbxQuickSearch").Text = me.UserName;
@@ -117,8 +124,8 @@ public class MainFrmTests
 		UserInformation owner = Member.New(), me = Member.New();
 		string title = "标题" + Key();
 		DataSetMessage ds = new DataSetMessage();
-		ds.MESSAGE_INFO.AddMESSAGE_INFORow(me.ID, null, null, title, "正文", DateTime.Now, 0, "REQUEST", 0);
-		ds.MESSAGE_INFO[0].SetShareInfoNull();
+		foreach(string t in new string[] { title, title + "二" })
+			ds.MESSAGE_INFO.AddMESSAGE_INFORow(me.ID, null, null, t, "正文", DateTime.Now, 0, "REQUEST", 0).SetShareInfoNull();
 		Data.UpdateMessageInfo(Member.Login(owner), ds);
 		using(MainFrm f = Login(me))
 		{
@@ -133,9 +140,11 @@ public class MainFrmTests
 			f.DsMessage.MESSAGE_INFO[0].HasRead = (int)ReadedMark.READED;
 			ToolBar(f, 3);
 			Click(f, "lkbRequestNew");
-			Assert.Empty(((DataTable)Get<DataGrid>(f, "dgSearchResult").DataSource).Rows);
-			Click(f, "lkbHistory");
 			Assert.Single(((DataTable)Get<DataGrid>(f, "dgSearchResult").DataSource).Rows);
+			DoubleClick(f, 0);
+			Assert.Equal(title + "二", Get<Label>(Opened<MessageFrm>(), "lblTitle").Text);
+			Click(f, "lkbHistory");
+			Assert.Equal(2, ((DataTable)Get<DataGrid>(f, "dgSearchResult").DataSource).Rows.Count);
 		}
 	}
 
@@ -154,6 +163,10 @@ public class MainFrmTests
 				Assert.Equal(id, (int)((DataRow)Assert.Single(shown.Rows))["ID"]);
 				Assert.Equal(name, Get<Label>(f, "lblBookNameChn_ShareInfo").Text);
 				Assert.Equal(me.UserName, Get<LinkLabel>(f, "llbShareTo_ShareInfo").Text);
+				ToolBar(f, 3);
+				Click(f, who == owner ? "lkbBorrowList" : "lkbLendList");
+				Click(f, who == owner ? "lkbLendList" : "lkbBorrowList");
+				Assert.Equal(id, (int)((DataRow)Assert.Single(((DataTable)Get<DataGrid>(f, "dgSearchResult").DataSource).Rows))["ID"]);
 			}
 	}
 
@@ -186,7 +199,10 @@ public class MainFrmTests
 		{
 			dir = f.MyDocuemntPathString;
 			f.DsBook.BOOK_INFO.AddBOOK_INFORow("书" + key, "", "", "", "", "", "", "", "", "", me.ID, me.UserName, 0);
+			bool changedOffTheUIThread = false;
+			f.DsBook.BOOK_INFO.RowChanged += delegate { changedOffTheUIThread |= f.InvokeRequired; };
 			Sync(f);
+			Assert.False(changedOffTheUIThread);
 			Assert.Single(Data.SearchBooksFuzzy(Member.Login(me), key).BOOK_INFO.Rows);
 			Assert.True(f.DsBook.BOOK_INFO[0].ID > 0);
 			ToolBar(f, 3);
@@ -199,16 +215,22 @@ public class MainFrmTests
 	}
 
 	[Fact]
-	public void Logout_ReturnsToLogin()
+	public void Logout_ReturnsToLogin_LoginOfflineEndsItsProgressBar()
 	{
 		using(MainFrm f = Login(Member.New()))
 		{
+			ToolBar(f, 3);
 			bool[] asked = Answer("注销 图书共享系统", DialogResult.Yes);
 			Get<MenuItem>(f, "miLogout").PerformClick();
 			Assert.True(asked[0]);
 			Assert.True(Get<Panel>(f, "pnlLogin").Visible);
 			Assert.False(Get<Panel>(f, "pnlAll").Visible);
 			Assert.Null(f.m_authTicket);
+			ProgressBar bar = Get<ProgressBar>(f, "pgbLogin_Login");
+			bar.Value = 0;
+			Get<TextBox>(f, "tbxPassword_Login").Text = "pw";
+			Click(f, "btnLogin_Login");
+			Pump(() => bar.Value > 0 && !bar.Visible);
 		}
 	}
 }

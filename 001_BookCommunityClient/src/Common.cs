@@ -5,6 +5,7 @@ namespace BookCommunityClient
 	public delegate void DelegateUIMethodWhileAsyncCall();
 	public delegate void DelegateUIMethodWhileAsyncCallWithString(string message);
 	public delegate void DelegateUIMethodWhileAsyncCallWithTable(System.Data.DataTable table);
+	public delegate void DelegateUIMethodWhileAsyncCallWithDataSets(System.Data.DataSet target, System.Data.DataSet source);
 
 	public enum MessageTypeEnum
 	{

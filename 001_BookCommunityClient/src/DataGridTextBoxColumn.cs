@@ -54,8 +54,11 @@ namespace BookCommunityClient
 			// The current row skips the overdue check, so a selected overdue date is not red.
 			if(this.DataGridTableStyle.DataGrid.CurrentRowIndex == rowNum)
 			{
-				g.FillRectangle(new SolidBrush(this.DataGridTableStyle.SelectionBackColor), bounds);
-				g.DrawString(Convert.ToString(obj), this.DataGridTableStyle.DataGrid.Font, new SolidBrush(this.DataGridTableStyle.SelectionForeColor), bounds.X + 2, bounds.Y + 2);
+				using(SolidBrush selectionBackBrush = new SolidBrush(this.DataGridTableStyle.SelectionBackColor), selectionForeBrush = new SolidBrush(this.DataGridTableStyle.SelectionForeColor))
+				{
+					g.FillRectangle(selectionBackBrush, bounds);
+					g.DrawString(Convert.ToString(obj), this.DataGridTableStyle.DataGrid.Font, selectionForeBrush, bounds.X + 2, bounds.Y + 2);
+				}
 			}
 			else
 			{
@@ -68,7 +71,7 @@ namespace BookCommunityClient
 						// With format "d" this parses the already formatted string. Only dates are
 						// compared, so a loan due today is not red.
 						if(Convert.ToDateTime(obj).Date < DateTime.Now.Date)
-							g.DrawString(Convert.ToString(obj), this.DataGridTableStyle.DataGrid.Font, new SolidBrush(Color.Red), bounds.X + 2, bounds.Y + 2);
+							g.DrawString(Convert.ToString(obj), this.DataGridTableStyle.DataGrid.Font, Brushes.Red, bounds.X + 2, bounds.Y + 2);
 						else
 							g.DrawString(Convert.ToString(obj), this.DataGridTableStyle.DataGrid.Font, foreBrush, bounds.X + 2, bounds.Y + 2);
 					}

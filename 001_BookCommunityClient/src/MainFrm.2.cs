@@ -44,6 +44,7 @@ namespace BookCommunityClient
 					// and later double-clicks index into DsMessage itself.
 					this.DsMessage.Clear();
 					this.DsMessage.Merge(dsTemp);
+					this.dgSearchResult.DataSource = null;
 					this.dgSearchResult.DataSource = this.DsMessage.MESSAGE_INFO;
 					count = this.DsMessage.MESSAGE_INFO.DefaultView.Count;
 					if(count > 0)
@@ -116,6 +117,7 @@ namespace BookCommunityClient
 					this.dgSearchResult.TableStyles.Add(TableStyleGenerator.GetStyleForMessage());
 					this.DsMessage.Clear();
 					this.DsMessage.Merge(dsTemp);
+					this.dgSearchResult.DataSource = null;
 					this.dgSearchResult.DataSource = this.DsMessage.MESSAGE_INFO;
 					count = this.DsMessage.MESSAGE_INFO.DefaultView.Count;
 					if(count > 0)
@@ -237,36 +239,36 @@ namespace BookCommunityClient
 					this.dgSearchResult.TableStyles.Clear();
 					this.dgSearchResult.TableStyles.Add(TableStyleGenerator.GetStyleForBorrowShareInfo());
 					this.DsShareInfo.Merge(dsTemp);
-					// Unlike the lend list, the borrow list is filled only when online and the
-					// service returns data; otherwise the grid keeps its previous source.
-					System.Data.DataRow[] drTemp = this.DsShareInfo.SHARE_INFO.Select("ShareTo=" + this.CurrentUserInfo.ID + " AND (Status='" + 
-						"QUEUE" + 
-						"' OR Status='" + 
-						"BORROWED" + 
-						"' OR Status='" + 
-						"RETURNED" + "')");
-					System.Data.DataTable _tableShareInfo = this.DsShareInfo.SHARE_INFO.Clone();
-					foreach(System.Data.DataRow row in drTemp)
-					{
-						if(row == null)
-						{
-							continue;
-						}
-						_tableShareInfo.ImportRow(row);
-					}
-					this.dgSearchResult.DataSource = _tableShareInfo;
-					count = _tableShareInfo.DefaultView.Count;
-					if(count > 0)
-					{
-						this.CurrentSelectedID = (int)_tableShareInfo.Rows[0]["ID"];
-						fill_shareinfo_detail(this.CurrentSelectedID);
-					}
-					else
-					{
-						this.CurrentSelectedID = -1;
-						fill_shareinfo_detail(-1);
-					}
 				}	
+			}
+			// The borrow list, like the lend list, is rebuilt from DsShareInfo even offline or when
+			// the service returns null.
+			System.Data.DataRow[] drTemp = this.DsShareInfo.SHARE_INFO.Select("ShareTo=" + this.CurrentUserInfo.ID + " AND (Status='" + 
+				"QUEUE" + 
+				"' OR Status='" + 
+				"BORROWED" + 
+				"' OR Status='" + 
+				"RETURNED" + "')");
+			System.Data.DataTable _tableShareInfo = this.DsShareInfo.SHARE_INFO.Clone();
+			foreach(System.Data.DataRow row in drTemp)
+			{
+				if(row == null)
+				{
+					continue;
+				}
+				_tableShareInfo.ImportRow(row);
+			}
+			this.dgSearchResult.DataSource = _tableShareInfo;
+			count = _tableShareInfo.DefaultView.Count;
+			if(count > 0)
+			{
+				this.CurrentSelectedID = (int)_tableShareInfo.Rows[0]["ID"];
+				fill_shareinfo_detail(this.CurrentSelectedID);
+			}
+			else
+			{
+				this.CurrentSelectedID = -1;
+				fill_shareinfo_detail(-1);
 			}
 
 
@@ -306,8 +308,7 @@ namespace BookCommunityClient
 							// Clear then Merge replaces local rows with the server copy, which
 							// also discards the pending-change state, so the same rows are not
 							// sent again on the next tick.
-							this.DsBook.Clear();
-							this.DsBook.Merge(dsTemp);
+							this.Invoke(new DelegateUIMethodWhileAsyncCallWithDataSets(this.replaceDataSet), new object[2] { this.DsBook, dsTemp });
 							this.Invoke(new DelegateUIMethodWhileAsyncCallWithTable(this.rebindSearchResult), new object[1] { this.DsBook.BOOK_INFO });
 						}
 						this.Invoke(new DelegateUIMethodWhileAsyncCall(this.HideProgressBar));
@@ -356,8 +357,7 @@ namespace BookCommunityClient
 							// new messages, not from the upload result. Messages already read are
 							// dropped from DsMessage after each sync.
 							dsTemp = this.m_dataSvc.GetMyNewMessages(this.m_authTicket);
-							this.DsMessage.Clear();
-							this.DsMessage.Merge(dsTemp);
+							this.Invoke(new DelegateUIMethodWhileAsyncCallWithDataSets(this.replaceDataSet), new object[2] { this.DsMessage, dsTemp });
 							this.Invoke(new DelegateUIMethodWhileAsyncCallWithTable(this.rebindSearchResult), new object[1] { this.DsMessage.MESSAGE_INFO });
 						}
 						this.Invoke(new DelegateUIMethodWhileAsyncCall(this.HideProgressBar));
@@ -369,8 +369,7 @@ namespace BookCommunityClient
 						DataWS.DataSetOnlineInfo dsTemp = this.m_dataSvc.UpdateOnlineInfo(this.m_authTicket, this.DsOnlineInfo);
 						if(dsTemp != null)
 						{
-							this.DsOnlineInfo.Clear();
-							this.DsOnlineInfo.Merge(dsTemp);
+							this.Invoke(new DelegateUIMethodWhileAsyncCallWithDataSets(this.replaceDataSet), new object[2] { this.DsOnlineInfo, dsTemp });
 						}
 						this.Invoke(new DelegateUIMethodWhileAsyncCall(this.HideProgressBar));
 					}
@@ -381,8 +380,7 @@ namespace BookCommunityClient
 						DataWS.DataSetShareInfo dsTemp = this.m_dataSvc.UpdateShareInfo(this.m_authTicket, this.DsShareInfo);
 						if(dsTemp != null)
 						{
-							this.DsShareInfo.Clear();
-							this.DsShareInfo.Merge(dsTemp);
+							this.Invoke(new DelegateUIMethodWhileAsyncCallWithDataSets(this.replaceDataSet), new object[2] { this.DsShareInfo, dsTemp });
 						}
 						this.Invoke(new DelegateUIMethodWhileAsyncCall(this.HideProgressBar));
 					}
@@ -393,8 +391,7 @@ namespace BookCommunityClient
 						DataWS.DataSetUserInfo dsTemp = this.m_dataSvc.UpdateUserInfo(this.m_authTicket, this.DsUserInfo);
 						if(dsTemp != null)
 						{
-							this.DsUserInfo.Clear();
-							this.DsUserInfo.Merge(dsTemp);
+							this.Invoke(new DelegateUIMethodWhileAsyncCallWithDataSets(this.replaceDataSet), new object[2] { this.DsUserInfo, dsTemp });
 							this.Invoke(new DelegateUIMethodWhileAsyncCallWithTable(this.rebindSearchResult), new object[1] { this.DsUserInfo.USER_INFO });
 						}
 						this.Invoke(new DelegateUIMethodWhileAsyncCall(this.HideProgressBar));
@@ -403,6 +400,7 @@ namespace BookCommunityClient
 				catch(System.Exception ex)
 				{
 					string message = ex.Message;
+					this.Invoke(new DelegateUIMethodWhileAsyncCall(this.HideProgressBar));
 				}
 			}
 			else
@@ -420,13 +418,26 @@ namespace BookCommunityClient
 		}
 
 		/// <summary>
-		/// Binds the result grid again to a table the worker has just replaced on its own thread,
+		/// Replaces a data set's rows by the service's. The worker and the callbacks call it through Invoke,
+		/// so that the tables the UI binds and edits change on the UI thread only.
+		/// </summary>
+		private void replaceDataSet(System.Data.DataSet target, System.Data.DataSet source)
+		{
+			target.Clear();
+			target.Merge(source);
+		}
+
+		/// <summary>
+		/// Binds the result grid anew to a table the worker has just replaced,
 		/// when the grid shows that table, so that its rows are not left stale.
 		/// </summary>
 		private void rebindSearchResult(System.Data.DataTable table)
 		{
 			if(this.dgSearchResult.DataSource == table)
+			{
+				this.dgSearchResult.DataSource = null;
 				this.dgSearchResult.DataSource = table;
+			}
 		}
 
 		private void tmrUpdateDB_Tick(object sender, System.EventArgs e)
@@ -444,8 +455,7 @@ namespace BookCommunityClient
 			{
 				DataWS.DataService dataSvc = ar.AsyncState as DataWS.DataService;
 				DataWS.DataSetShareInfo dsTemp = dataSvc.EndGetMyRelatedShareInfo(ar);
-				this.DsShareInfo.Clear();
-				this.DsShareInfo.Merge(dsTemp);
+				this.Invoke(new DelegateUIMethodWhileAsyncCallWithDataSets(this.replaceDataSet), new object[2] { this.DsShareInfo, dsTemp });
 			}
 			catch(Exception ex)
 			{
@@ -523,7 +533,7 @@ namespace BookCommunityClient
 						#region
 					{
 						int r = this.dgSearchResult.CurrentCell.RowNumber;
-						System.Data.DataRowView v = this.DsMessage.MESSAGE_INFO.DefaultView[r];
+						System.Data.DataRowView v = ((System.Data.DataTable)this.dgSearchResult.DataSource).DefaultView[r];
 						int id = (int)v.Row["ID"];
 						this.CurrentSelectedID = (int)id;
 						MessageFrm mfrm = new MessageFrm(this, id);
@@ -606,9 +616,9 @@ namespace BookCommunityClient
 				{
 					this.dgSearchResult.TableStyles.Clear();
 					this.dgSearchResult.TableStyles.Add(TableStyleGenerator.GetStyleForBook());
-					// Search results are merged into DsBook rather than replacing it, so the grid
-					// also shows books kept from earlier searches or local files.
-					this.DsBook.Merge(dsTemp);
+					// Search results replace the earlier ones in DsBook; local changes not yet synced stay.
+					this.mergeBookResult(dsTemp);
+					this.dgSearchResult.DataSource = null;
 					this.dgSearchResult.DataSource = this.DsBook.BOOK_INFO;
 					count = this.DsBook.BOOK_INFO.DefaultView.Count;
 					if(count > 0)

@@ -113,6 +113,7 @@ namespace BookCommunityClient
 				lblMessageTo_MessageDetail.Text = String.Empty;
                 lblTitle_MessageDetail.Text = String.Empty;
 				lblDate_MessageDetail.Text = String.Empty;
+				rtbBody_MessageDetail.Text = String.Empty;
 			}		
 
 		}
@@ -205,6 +206,18 @@ namespace BookCommunityClient
 				tbxIndex_BookDetail.Text = string.Empty;
 			}		
 		}
+		/// <summary>
+		/// Puts a search's books in DsBook in place of the earlier results, keeping the local changes
+		/// (books just registered) that the sync has not sent yet.
+		/// </summary>
+		private void mergeBookResult(DataSetBook result)
+		{
+			DataSet changes = DsBook.GetChanges();
+			DsBook.Clear();
+			DsBook.Merge(result);
+			if(changes != null)
+				DsBook.Merge(changes);
+		}
 		#region Event Handler
 		private void tbrMain_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
 		{
@@ -260,7 +273,10 @@ namespace BookCommunityClient
 						{
 							dgSearchResult.TableStyles.Clear();
 							dgSearchResult.TableStyles.Add(TableStyleGenerator.GetStyleForBook());
-							DsBook.Merge(tempDataSet);
+							mergeBookResult(tempDataSet);
+							// A grid whose table was cleared and filled again keeps its old rows until
+							// it is bound anew.
+							dgSearchResult.DataSource = null;
 							dgSearchResult.DataSource = DsBook.BOOK_INFO;
 							rowCount = DsBook.BOOK_INFO.DefaultView.Count;
 							if (rowCount > 0) 
@@ -285,6 +301,7 @@ namespace BookCommunityClient
                             dgSearchResult.TableStyles.Add(TableStyleGenerator.GetStyleForUser());
                             DsUserInfo.Clear();
                             DsUserInfo.Merge(tempDataSet);
+                            dgSearchResult.DataSource = null;
                             dgSearchResult.DataSource = DsUserInfo.USER_INFO;
                             rowCount = DsUserInfo.USER_INFO.DefaultView.Count;
                             if (rowCount > 0)
@@ -328,7 +345,7 @@ namespace BookCommunityClient
             {
                 Thread.Sleep(20);
                 Invoke(new DelegateUIMethodWhileAsyncCall(incrementProgressBarWhileLogin));
-                if ((m_asyncResultLogin != null && m_asyncResultLogin.IsCompleted) || m_authTicket != null)
+                if ((m_asyncResultLogin == null || m_asyncResultLogin.IsCompleted) || m_authTicket != null)
                     break;
             }
             Invoke(new DelegateUIMethodWhileAsyncCall(afterShowProgressBarWhileLogin));
@@ -336,11 +353,18 @@ namespace BookCommunityClient
 
         private void RetriveCurrentUserInfoCallBack(IAsyncResult ar)
         {
-            CurrentUserInfo = m_authSvc.EndGetUserInfo(ar);
+            try
+            {
+                CurrentUserInfo = m_authSvc.EndGetUserInfo(ar);
+            }
+            catch(Exception ex)
+            {
+                string message = ex.Message;
+            }
         }
         private void passAuthLogin()
         {
-            this.lblWelcome_Home.Text += this.tbxUserName_Login.Text + "！";
+            this.lblWelcome_Home.Text = "欢迎您，" + this.tbxUserName_Login.Text + "！";
 
             this.pnlLogin.Visible = false;
             this.tbxPassword_Login.Text = "";
@@ -370,11 +394,17 @@ namespace BookCommunityClient
             catch(System.Exception ex)
             {
                 string strMessage =  ex.Message;
+                Invoke(new DelegateUIMethodWhileAsyncCallWithString(showLoginError), new object[1] { strMessage });
+                return;
 			}
 			if(this.m_authTicket != null)
 				Invoke(new DelegateUIMethodWhileAsyncCall(passAuthLogin));
 			else
 				Invoke(new DelegateUIMethodWhileAsyncCall(failAuthLogin));
+		}
+		private void showLoginError(string message)
+		{
+			MessageBox.Show(this, message, "登录失败");
 		}
 		private void btnLogin_Login_Click(object sender, System.EventArgs e)
 		{
@@ -435,7 +465,10 @@ namespace BookCommunityClient
 					string strMessage = ex.Message;
 				}
 				if(ds == null)
+				{
+					HideProgressBar();
 					return;
+				}
 
 				string ownerTemplate = "[@borrower] 向 [@owner] 借的 <<[@bookname]>> ,";
 				string generalTemplate1 = "还有 [@num] 天到期";
@@ -558,7 +591,10 @@ namespace BookCommunityClient
 					ds = this.m_dataSvc.GetNewBooks(m_authTicket);
 
 					if(ds == null)
+					{
+						HideProgressBar();
 						return;
+					}
 					string template = "[@Author] 所著的 <<[@BookNameChn]([@BookNameEng])>> 可以借阅了！\r\n如果有兴趣，可以联系 [@username] 网友";
 					string maxString = string.Empty;
 					this.lstNewBooks.Items.Clear();
@@ -624,14 +660,14 @@ namespace BookCommunityClient
 				case UISearchTypeEnum.MESSAGE:
 
 					int rowNum2 = this.dgSearchResult.CurrentCell.RowNumber;
-                    DataRowView dataRowView2 = DsMessage.MESSAGE_INFO.DefaultView[rowNum2];
+                    DataRowView dataRowView2 = ((DataTable)this.dgSearchResult.DataSource).DefaultView[rowNum2];
                     int id2 = (int)dataRowView2.Row["ID"];
 					this.CurrentSelectedID = id2;
 					fill_message_detail(this.CurrentSelectedID);
 					break;
 				case UISearchTypeEnum.HISTORY:
 					int rowNum3 = this.dgSearchResult.CurrentCell.RowNumber;
-                    DataRowView dataRowView3 = DsMessage.MESSAGE_INFO.DefaultView[rowNum3];
+                    DataRowView dataRowView3 = ((DataTable)this.dgSearchResult.DataSource).DefaultView[rowNum3];
                     int id3 = (int)dataRowView3.Row["ID"];
 					this.CurrentSelectedID = id3;
 					fill_message_detail(this.CurrentSelectedID);
@@ -698,9 +734,14 @@ namespace BookCommunityClient
 			while(m_ProgressBar.Value != 100)
 			{
 				if(m_ProgressBar.Value < 80)
-					m_ProgressBar.Value+=8;
+					Invoke(new DelegateUIMethodWhileAsyncCall(incrementProgressBar));
 				Thread.Sleep(100);
 			}
+		}
+
+		private void	incrementProgressBar()
+		{
+			m_ProgressBar.Value+=8;
 		}
 	}
 }
