@@ -54,11 +54,12 @@ namespace BookCommunityService
 			string uidString = null;
 			try
 			{
-				uidString = SqlHelper.ExecuteScalar(dbConn, "AuthenticateUser", userName, password).ToString();
+				uidString = SqlHelper.ExecuteScalar(dbConn, "AuthenticateUser", userName, password)?.ToString();
 			}
 			catch(Exception e) 
 			{
 				string errMsg = e.Message;
+				throw;
 			}
 			finally
 			{
