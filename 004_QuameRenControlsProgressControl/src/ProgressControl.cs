@@ -33,6 +33,8 @@ namespace QuameRen.Controls.ProgressControl
         {
             set
             {
+                if (m_DataView != null)
+                    m_DataView.ListChanged -= OnDataChanged;
                 m_DataView = value.DefaultView;
                 // Every change to the rows recomputes the average and redraws.
                 m_DataView.ListChanged += OnDataChanged;
@@ -201,12 +203,14 @@ namespace QuameRen.Controls.ProgressControl
                     g.FillRectangle(hatch, x + i, y + i, width, height);
                 }
             }
+            hatch.Dispose();
 
             // Draw bar
             var rect = new Rectangle(x, y, width, height);
             var brush = new LinearGradientBrush(rect, color, GetHighlightColor(color),
                 LinearGradientMode.Horizontal);
             g.FillRectangle(brush, x, y, width, height);
+            brush.Dispose();
         }
 
         private void DrawPercent(Graphics g, int x, int y, int width, int height)
@@ -215,8 +219,9 @@ namespace QuameRen.Controls.ProgressControl
             var sz = g.MeasureString(percent, Font).ToSize();
             checked
             {
-                g.DrawString(percent, Font, new SolidBrush(ForeColor), (float)(x + (width - sz.Width) / 2.0),
-                    (float)(y + (height - sz.Height) / 2.0));
+                using (var brush = new SolidBrush(ForeColor))
+                    g.DrawString(percent, Font, brush, (float)(x + (width - sz.Width) / 2.0),
+                        (float)(y + (height - sz.Height) / 2.0));
             }
         }
 
