@@ -51,7 +51,8 @@ namespace QuameRen.Controls.ChartControl
         public override void DrawEmptyChart(Graphics g, Rectangle rc)
         {
             if (rc.Width > 1 & rc.Height > 1)
-                g.DrawRectangle(new Pen(Color.DarkGray), rc);
+                using (Pen pen = new Pen(Color.DarkGray))
+                    g.DrawRectangle(pen, rc);
         }
     }
 }
