@@ -1,9 +1,9 @@
 #!/bin/bash
-# Builds every part and runs all the tests. The service must be started first (002_BookCommunityService/start.sh).
+# Builds every part and runs all the tests. The service must be started first (BookCommunityService/start.sh).
 set -e
 cd "$(dirname "$0")"
 [ -n "$DISPLAY" ] || exec xvfb-run -a -s "-screen 0 1280x1024x24" bash "$0" "$@"
-for p in 003_QuameRenControlsChartControl/example 004_QuameRenControlsProgressControl/example tests; do
+for p in QuameRen.Controls.ChartControl/example QuameRen.Controls.ProgressControl/example tests; do
 	dotnet build "$p" -nologo -v q
 done
 set +e
