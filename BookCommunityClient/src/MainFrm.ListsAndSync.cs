@@ -397,9 +397,8 @@ namespace BookCommunityClient
 						this.Invoke(new DelegateUIMethodWhileAsyncCall(this.HideProgressBar));
 					}
 				}
-				catch(System.Exception ex)
+				catch(System.Exception)
 				{
-					string message = ex.Message;
 					this.Invoke(new DelegateUIMethodWhileAsyncCall(this.HideProgressBar));
 				}
 			}
@@ -457,9 +456,8 @@ namespace BookCommunityClient
 				DataWS.DataSetShareInfo dsTemp = dataSvc.EndGetMyRelatedShareInfo(ar);
 				this.Invoke(new DelegateUIMethodWhileAsyncCallWithDataSets(this.replaceDataSet), new object[2] { this.DsShareInfo, dsTemp });
 			}
-			catch(Exception ex)
+			catch(Exception)
 			{
-				string message = ex.Message;
 			}
 		}
 
@@ -509,7 +507,7 @@ namespace BookCommunityClient
 						int r = this.dgSearchResult.CurrentCell.RowNumber;
 						System.Data.DataRowView v = this.DsBook.BOOK_INFO.DefaultView[r];
 						int id = (int)v.Row["ID"];
-						this.CurrentSelectedID = (int)id;
+						this.CurrentSelectedID = id;
 						this.fill_book_detail(CurrentSelectedID);
 						BookDetailFrm bdfrm = new BookDetailFrm(this, id);
 						bdfrm.Show();
@@ -522,7 +520,7 @@ namespace BookCommunityClient
 						int r = this.dgSearchResult.CurrentCell.RowNumber;
 						System.Data.DataRowView v = this.DsUserInfo.USER_INFO.DefaultView[r];
 						int id = (int)v.Row["ID"];
-						this.CurrentSelectedID = (int)id;
+						this.CurrentSelectedID = id;
 						this.fill_user_detail(CurrentSelectedID);
 						UserDetailFrm udfrm = new UserDetailFrm(this, id);
 						udfrm.Show();
@@ -535,7 +533,7 @@ namespace BookCommunityClient
 						int r = this.dgSearchResult.CurrentCell.RowNumber;
 						System.Data.DataRowView v = ((System.Data.DataTable)this.dgSearchResult.DataSource).DefaultView[r];
 						int id = (int)v.Row["ID"];
-						this.CurrentSelectedID = (int)id;
+						this.CurrentSelectedID = id;
 						MessageFrm mfrm = new MessageFrm(this, id);
 						mfrm.Show();
 					}
@@ -552,7 +550,7 @@ namespace BookCommunityClient
 							return;
 						System.Data.DataRowView v = dt.DefaultView[r];
 						int id = (int)v.Row["ID"];
-						this.CurrentSelectedID = (int)id;
+						this.CurrentSelectedID = id;
 						ReturnFrm rfrm = new ReturnFrm(this, id);
 						rfrm.Show();
 					}
@@ -567,7 +565,7 @@ namespace BookCommunityClient
 							return;
 						System.Data.DataRowView v = dt.DefaultView[r];
 						int id = (int)v.Row["ID"];
-						this.CurrentSelectedID = (int)id;
+						this.CurrentSelectedID = id;
 						BorrowFrm rfrm = new BorrowFrm(this, id);
 						rfrm.Show();
 					}

@@ -32,21 +32,21 @@ namespace BookCommunityClient
 		}
 		private void panel_switch(Panel panelNew,Panel panelOld)
 		{			
-			if ((System.Object)panelOld != null && panelOld.Visible == true)
+			if (panelOld != null && panelOld.Visible == true)
 					panelOld.Visible = false;
 			
-			if ((System.Object)panelNew != null && panelNew.Visible == false)
+			if (panelNew != null && panelNew.Visible == false)
 				panelNew.Visible = true;
 		}
 
 		private void panel_detail_switch(Panel panel)
 		{			
-			if ((System.Object)pnlCurrentDetail != null)
+			if (pnlCurrentDetail != null)
 				pnlCurrentDetail.Visible = false;
 			
 			pnlCurrentDetail = panel;
 
-			if ((System.Object)panel != null && panel.Visible == false)
+			if (panel != null && panel.Visible == false)
 				panel.Visible = true;
 		}
 		private void enable_btnLogin()
@@ -98,7 +98,7 @@ namespace BookCommunityClient
 			{
 				DataSetMessage.MESSAGE_INFORow current_message = DsMessage.MESSAGE_INFO.FindByID(id);
 				
-				if(current_message["Sender"] is System.DBNull? true : !(current_message["Sender"] is string))
+				if(current_message["Sender"] is System.DBNull || !(current_message["Sender"] is string))
 					lblMessageFrom_MessageDetail.Text = "SYSTEM";
 				else
 					lblMessageFrom_MessageDetail.Text = current_message["Sender"] as string;
@@ -357,9 +357,8 @@ namespace BookCommunityClient
             {
                 CurrentUserInfo = m_authSvc.EndGetUserInfo(ar);
             }
-            catch(Exception ex)
+            catch(Exception)
             {
-                string message = ex.Message;
             }
         }
         private void passAuthLogin()
@@ -388,13 +387,11 @@ namespace BookCommunityClient
         {
             try
             {
-                AuthService svc = ar.AsyncState as AuthService;
                 this.m_authTicket = m_authSvc.EndGetAuthorizationTicket(ar);
             }
             catch(System.Exception ex)
             {
-                string strMessage =  ex.Message;
-                Invoke(new DelegateUIMethodWhileAsyncCallWithString(showLoginError), new object[1] { strMessage });
+                Invoke(new DelegateUIMethodWhileAsyncCallWithString(showLoginError), new object[1] { ex.Message });
                 return;
 			}
 			if(this.m_authTicket != null)
@@ -460,9 +457,8 @@ namespace BookCommunityClient
 				{
 					ds = this.m_dataSvc.GetMyHomeInfo(m_authTicket);
 				}
-				catch(Exception ex)
+				catch(Exception)
 				{
-					string strMessage = ex.Message;
 				}
 				if(ds == null)
 				{
@@ -622,9 +618,8 @@ namespace BookCommunityClient
 						this.lstNewBooks.Columns[0].Width = (int)size.Width+ 1;
 					}
 				}
-				catch(Exception ex)
+				catch(Exception)
 				{
-					string strMessage = ex.Message;
 				}
 			}
 			HideProgressBar();
