@@ -56,11 +56,6 @@ namespace BookCommunityService
 			{
 				uidString = SqlHelper.ExecuteScalar(dbConn, "AuthenticateUser", userName, password)?.ToString();
 			}
-			catch(Exception e) 
-			{
-				string errMsg = e.Message;
-				throw;
-			}
 			finally
 			{
 				dbConn.Close();
@@ -84,9 +79,8 @@ namespace BookCommunityService
 				Context.Cache.Insert(ticket, uidString, null, DateTime.Now.AddMinutes(timeout), TimeSpan.Zero);
 				return ticket;
 			}
-			catch(Exception e) 
+			catch(Exception) 
 			{
-				string errMsg = e.Message;
 				return null;
 			}
 		}
@@ -134,8 +128,7 @@ namespace BookCommunityService
 		{
 			try
 			{
-				object newUserIDObject = null;
-				newUserIDObject = SqlHelper.ExecuteScalar(dbConn, "UserInfoInsertCommand",
+				object newUserIDObject = SqlHelper.ExecuteScalar(dbConn, "UserInfoInsertCommand",
 					userInfo.RealName,
 					userInfo.UserName,
 					userInfo.Password,
@@ -210,8 +203,6 @@ namespace BookCommunityService
 			{
 				dbConn.Close();
 			}
-			UserInformation userInfo = new UserInformation();
-			
 			DataRow dr = userInfoSet.Tables[0].Rows[0];
 
 			return true;
