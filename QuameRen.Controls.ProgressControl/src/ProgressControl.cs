@@ -151,8 +151,7 @@ namespace QuameRen.Controls.ProgressControl
 
         private void DrawProgress(Graphics g)
         {
-            var showPercent = true;
-            if (Width <= BorderSize | Height <= BorderSize)
+            if (Width <= BorderSize || Height <= BorderSize)
             {
                 g.Clear(BackColor);
                 return;
@@ -161,14 +160,13 @@ namespace QuameRen.Controls.ProgressControl
             g.Clear(BackColor);
             g.SmoothingMode = SmoothingMode.AntiAlias;
 
-            Rectangle barRect;
             // A 112 by 112 control gives a 92 by 92 bar at (7, 7), shifted up and left by three
             // pixels so the shadow below and to the right ends inside the border.
             var barWidth = checked(Width - 2 * BorderSize);
             var barLeft = checked((int)Math.Round((Width - barWidth) / 2.0) - ShadowSize);
-            const int barTop = BorderSize - 3;
+            const int barTop = BorderSize - ShadowSize;
             var barHeight = checked(Height - 2 * BorderSize);
-            barRect = new Rectangle(barLeft, barTop, barWidth, barHeight);
+            var barRect = new Rectangle(barLeft, barTop, barWidth, barHeight);
 
 
             // Draw bar
@@ -181,7 +179,7 @@ namespace QuameRen.Controls.ProgressControl
                 DrawBar(g, barRect.Left, checked(barRect.Bottom - y), barRect.Width, y, m_ProgressBarColor);
 
                 // Draw percent
-                if (ShowPercent == showPercent)
+                if (ShowPercent)
                 {
                     // The label is centred in the filled part, not the whole bar.
                     DrawPercent(g, barRect.Left, checked(barRect.Bottom - y), barRect.Width, y);
@@ -193,10 +191,9 @@ namespace QuameRen.Controls.ProgressControl
         {
             // Draw shadow
             var hatch = new HatchBrush(HatchStyle.Percent50, color);
-            int i;
             // Hatched copies go from the farthest offset inward and are then covered by the
             // gradient, leaving a shaded edge on the right and bottom.
-            for (i = ShadowSize; i >= 0; i -= 1)
+            for (var i = ShadowSize; i >= 0; i--)
             {
                 checked
                 {
